@@ -1,0 +1,8 @@
+namespace Update
+{
+    public enum LanguageType
+    {
+        Chinese,
+        English
+    }
+}

@@ -1,0 +1,384 @@
+namespace Update
+{
+    using Microsoft.VisualBasic.Devices;
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using System.Threading;
+    using System.Windows.Forms;
+
+    internal class UpdataManage
+    {
+        private string m_fileListOld = "updateFileList.xml";
+        private const string m_pathConfig = "updateConfig.xml";
+        private const string m_fileListNew = "updateFileListNew.xml";
+        public const string m_strDeleteName = "Update_D.exe";
+        public const string m_strNewUpdateName = "Update_.exe";
+        public const string m_strOldUpdateName = "Update.exe";
+        private FtpClient m_ftp;
+        private string m_ip;
+        private bool m_isEnglish = (LanguageManage.Instance().LanguageType == LanguageType.English);
+        private string m_processName;
+        private const string m_strPPTName = "PPTService";
+        private string m_strArg = "0";
+        private const string m_strWatchdogName = "TouchDeamon";
+
+        public UpdataManage()
+        {
+            this.Load();
+        }
+
+        private void CloseForm(Form frm)
+        {
+            Action method = null;
+            try
+            {
+                Thread.Sleep(0x3e8);
+                if ((frm != null) && frm.InvokeRequired)
+                {
+                    if (method == null)
+                    {
+                        method = delegate {
+                            frm.Close();
+                        };
+                    }
+                    frm.BeginInvoke(method);
+                }
+            }
+            catch (Exception exception)
+            {
+                AppLog.Error(exception.Message);
+            }
+        }
+
+        public bool CheckConfig()
+        {
+            return FileCompare.CompareMd5(System.Windows.Forms.Application.StartupPath + "/" + this.m_fileListOld, Application.StartupPath + "/updateFileListNew.xml");
+        }
+
+        public bool CheckMainVersion()
+        {
+            string str = "";
+            string str2 = "";
+            XmlLoader loader = XmlLoader.Load(Application.StartupPath + "/" + this.m_fileListOld);
+            if (loader != null)
+            {
+                str = loader.GetNodeValue("MainVersion");
+            }
+            AppLog.Info("CheckMainVersion-loadxml: " + Application.StartupPath + "/updateFileListNew.xml");
+            XmlLoader loader2 = XmlLoader.Load(Application.StartupPath + "/updateFileListNew.xml");
+            if (loader2 != null)
+            {
+                str2 = loader2.GetNodeValue("MainVersion");
+            }
+            return FileCompare.VesionCompare(str2, str);
+        }
+
+        public void DeleteConfig()
+        {
+            try
+            {
+                AppLog.Info("Delete config, path: " + Application.StartupPath + "/updateFileListNew.xml");
+                System.IO.File.Delete(Application.StartupPath + "/updateFileListNew.xml");
+            }
+            catch (Exception exception)
+            {
+                AppLog.Error(exception.Message);
+            }
+        }
+
+        public bool DownLoadConfig(FrmChecking frm)
+        {
+            try
+            {
+                AppLog.Info("DownLoadConfig,path: " + Application.StartupPath + "; src name : " + this.m_processName + "/" + this.m_fileListOld + " dst name: updateFileListNew.xml");
+                bool flag = this.m_ftp.DownLoadFile(Application.StartupPath, this.m_processName + "/" + this.m_fileListOld, "updateFileListNew.xml");
+                if ((frm != null) && frm.InvokeRequired)
+                {
+                    frm.DialogResult = flag ? DialogResult.OK : DialogResult.Cancel;
+                }
+                return flag;
+            }
+            catch (Exception exception)
+            {
+                AppLog.Error(exception.Message);
+                return false;
+            }
+        }
+
+        private void DownFiles(FrmChecking frm)
+        {
+            bool flag = true;
+            try
+            {
+                List<string> list = new List<string>();
+                XmlLoader loader = XmlLoader.Load(Application.StartupPath + "/" + this.m_fileListOld);
+                List<Dictionary<string, string>> nodesValue = new List<Dictionary<string, string>>();
+                if (loader != null)
+                {
+                    nodesValue = loader.GetNodesValue("UpdataFiles", "File");
+                }
+                AppLog.Info("DownFiles-loadxml: " + Application.StartupPath + "/updateFileListNew.xml");
+                FrmAsk ask;
+                Dictionary<string, string> item;
+                XmlLoader loader2 = XmlLoader.Load(Application.StartupPath + "/updateFileListNew.xml");
+                List<Dictionary<string, string>> source = new List<Dictionary<string, string>>();
+                if (loader2 != null)
+                {
+                    source = loader2.GetNodesValue("UpdataFiles", "File");
+                }
+                if (source.Count<Dictionary<string, string>>() > 0)
+                {
+                    foreach (Dictionary<string, string> dictionary2 in source)
+                    {
+                        string fileName = dictionary2["Name"];
+                        if ((loader != null) && (nodesValue.Count<Dictionary<string, string>>() > 0))
+                        {
+                            item = nodesValue.Find(delegate (Dictionary<string, string> dic) {
+                                return dic["Name"] == fileName;
+                            });
+                            if ((item != null) && (item.Count<KeyValuePair<string, string>>() > 0))
+                            {
+                                AppLog.Info(string.Concat(new object[] { "VesionCompare fileName: ", fileName, " version1:", dictionary2["Version"], " version2: ", item["Version"] }));
+                                if (!FileCompare.VesionCompare(dictionary2["Version"], item["Version"]))
+                                {
+                                    continue;
+                                }
+                            }
+                        }
+                        if (!IsInsideStartupPath(fileName))
+                        {
+                            AppLog.Error("File name outside of application folder: " + fileName);
+                            flag = false;
+                            list.Add(fileName);
+                            continue;
+                        }
+                        if (!this.m_ftp.DownLoadFile(Application.StartupPath, this.m_processName + "/" + fileName, fileName))
+                        {
+                            flag = false;
+                            list.Add(fileName);
+                        }
+                    }
+                }
+                foreach (Dictionary<string, string> dictionary3 in nodesValue)
+                {
+                    string str = dictionary3["Name"];
+                    item = source.Find(dic => dic["Name"].Replace(@"\", "/") == str.Replace(@"\", "/"));
+                    if (item == null)
+                    {
+                        if (!IsInsideStartupPath(str))
+                        {
+                            AppLog.Error("File name outside of application folder: " + str);
+                            continue;
+                        }
+                        System.IO.File.Delete(Application.StartupPath + "/" + str);
+                    }
+                }
+                if (!flag)
+                {
+                    string files = " ";
+                    list.ForEach(delegate (string file) {
+                        files = files + file;
+                        files = files + "、";
+                    });
+                    files = files.Remove(files.LastIndexOf('、'), 1);
+                    files = files + (this.m_isEnglish ? "." : "。");
+                    AppLog.Error("Updating the following files failed: " + files);
+                    if (this.m_strArg != "2")
+                    {
+                        ask = new FrmAsk();
+                        ask.SetText(this.m_isEnglish ? "Updating the following files failed!" : "下列文件更新失败！", files);
+                        ask.ShowButton(false, true);
+                        ask.ShowDialog();
+                    }
+                }
+            }
+            catch (Exception exception)
+            {
+                flag = false;
+                AppLog.Error(exception.Message);
+            }
+            if (frm != null)
+            {
+                frm.SetResult(flag);
+            }
+            if (this.StrArg != "2")
+            {
+                this.CloseForm(frm);
+            }
+        }
+
+        private static bool IsInsideStartupPath(string relativeName)
+        {
+            if (string.IsNullOrEmpty(relativeName))
+            {
+                return false;
+            }
+            try
+            {
+                string basePath = System.IO.Path.GetFullPath(Application.StartupPath).TrimEnd('\\', '/') + System.IO.Path.DirectorySeparatorChar;
+                string fullPath = System.IO.Path.GetFullPath(basePath + relativeName);
+                return fullPath.StartsWith(basePath, StringComparison.OrdinalIgnoreCase);
+            }
+            catch (Exception exception)
+            {
+                AppLog.Error(exception.Message);
+                return false;
+            }
+        }
+
+        public string GetVerisonInfo()
+        {
+            string nodeValue = "";
+            AppLog.Info("GetVerisonInfo-loadxml: " + Application.StartupPath + "/updateFileListNew.xml");
+            XmlLoader loader = XmlLoader.Load(Application.StartupPath + "/updateFileListNew.xml");
+            if (loader != null)
+            {
+                nodeValue = loader.GetNodeValue("VersionInfo");
+            }
+            AppLog.Info("versionInfo: " + nodeValue);
+            return nodeValue;
+        }
+
+        private void Load()
+        {
+            if (!System.IO.File.Exists(Application.StartupPath + "/" + this.m_fileListOld))
+            {
+                this.m_fileListOld = "updataFileList.xml";
+            }
+            else if (System.IO.File.Exists(Application.StartupPath + "/updataFileList.xml"))
+            {
+                System.IO.File.Delete(Application.StartupPath + "/updataFileList.xml");
+            }
+            else
+            {
+                AppLog.Info(Application.StartupPath + "/updataFileList.xml is not exist！");
+            }
+            XmlLoader loader = XmlLoader.Load(Application.StartupPath + "/updateConfig.xml");
+            if (loader != null)
+            {
+                this.m_ip = loader.GetNodeValue("UdIp");
+            }
+            this.m_ftp = new FtpClient(this.m_ip, "ftpUpdata", "FTP_PASSWORD");
+        }
+
+        public void PraseExe(string[] args)
+        {
+            if (args.Count<string>() < 1)
+            {
+                AppLog.Info("Insufficient input parameters!");
+            }
+            else
+            {
+                this.m_processName = args[0];
+                if (args.Count<string>() >= 2)
+                {
+                    this.m_strArg = args[1];
+                }
+            }
+        }
+
+        public void StartApp()
+        {
+            try
+            {
+                if (System.IO.File.Exists(Application.StartupPath + "/Update_.exe"))
+                {
+                    Computer computer = new Computer();
+                    computer.FileSystem.RenameFile("Update.exe", "Update_D.exe");
+                    computer.FileSystem.RenameFile("Update_.exe", "Update.exe");
+                    AppLog.Info("Rename Update.exe！");
+                }
+                if (System.IO.File.Exists(Application.StartupPath + "/" + this.m_processName + ".exe"))
+                {
+                    TaskManage.StartProcess(Application.StartupPath + "/" + this.m_processName + ".exe");
+                }
+            }
+            catch (Exception exception)
+            {
+                AppLog.Error(exception.Message);
+                if (this.m_strArg != "2")
+                {
+                    FrmAsk ask = new FrmAsk();
+                    ask.SetText(this.m_isEnglish ? "Prompt" : "提示", this.m_isEnglish ? "Restarting failed! Please restart manually!" : "重启程序失败！请手动重启！");
+                    ask.ShowButton(false, true);
+                    ask.ShowDialog();
+                }
+            }
+        }
+
+        public bool Updata()
+        {
+            try
+            {
+                TaskManage.StopProcess("PPTService");
+                TaskManage.StopProcess(this.m_processName);
+            }
+            catch (Exception exception)
+            {
+                AppLog.Error(exception.Message);
+                if (this.m_strArg != "2")
+                {
+                    FrmAsk ask = new FrmAsk();
+                    ask.SetText(this.m_isEnglish ? "Prompt" : "提示", this.m_isEnglish ? "Exiting failed!" : "关闭程序失败!");
+                    ask.ShowButton(false, true);
+                    ask.ShowDialog();
+                }
+                return false;
+            }
+            try
+            {
+                FrmChecking frm = new FrmChecking();
+                frm.ActUpdateFinished += new Action<bool>(this.frm_ActUpdateFinished);
+                new Thread(delegate () {
+                    this.DownFiles(frm);
+                }).Start();
+                if (this.StrArg != "2")
+                {
+                    frm.ShowDialog();
+                }
+            }
+            catch (Exception exception2)
+            {
+                AppLog.Error(exception2.Message);
+                if (this.m_strArg != "2")
+                {
+                    FrmAsk ask2 = new FrmAsk();
+                    ask2.SetText(this.m_isEnglish ? "Prompt" : "提示", this.m_isEnglish ? "Updating failed!" : "更新失败！");
+                    ask2.ShowButton(false, true);
+                    ask2.ShowDialog();
+                }
+                return false;
+            }
+            return true;
+        }
+
+        private void frm_ActUpdateFinished(bool obj)
+        {
+            AppLog.Info("frm_ActUpdateFinished,result: " + obj);
+            if (obj)
+            {
+                if (System.IO.File.Exists(Application.StartupPath + "/" + this.m_fileListOld))
+                {
+                    AppLog.Info("Delete old filelist: " + Application.StartupPath + "//" + this.m_fileListOld);
+                    System.IO.File.Delete(Application.StartupPath + "/" + this.m_fileListOld);
+                }
+                if (System.IO.File.Exists(Application.StartupPath + "/updateFileListNew.xml"))
+                {
+                    System.IO.File.Move(Application.StartupPath + "/updateFileListNew.xml", Application.StartupPath + "/updateFileList.xml");
+                    AppLog.Info("Move ,new filelist: " + Application.StartupPath + "/updateFileListNew.xmldst filename: " + Application.StartupPath + "/updateFileList.xml");
+                }
+            }
+            this.DeleteConfig();
+            this.StartApp();
+        }
+
+        public string StrArg
+        {
+            get
+            {
+                return this.m_strArg;
+            }
+        }
+    }
+}

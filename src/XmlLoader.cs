@@ -1,0 +1,100 @@
+namespace Update
+{
+    using System;
+    using System.Collections.Generic;
+    using System.IO;
+    using System.Xml;
+
+    public class XmlLoader
+    {
+        private XmlElement m_Root;
+        private string m_szFileName = string.Empty;
+
+        private XmlElement GetNode(XmlElement element, string name)
+        {
+            try
+            {
+                foreach (XmlNode node in element.ChildNodes)
+                {
+                    XmlElement element2 = node as XmlElement;
+                    if (element2 != null)
+                    {
+                        if (element2.Name == name)
+                        {
+                            return element2;
+                        }
+                        if (element2.ChildNodes.Count > 0)
+                        {
+                            XmlElement node2 = this.GetNode(element2, name);
+                            if (node2 != null)
+                            {
+                                return node2;
+                            }
+                        }
+                    }
+                }
+            }
+            catch
+            {
+                return null;
+            }
+            return null;
+        }
+
+        public string GetNodeValue(string name)
+        {
+            XmlElement node = this.GetNode(this.m_Root, name);
+            if (node != null)
+            {
+                return node.InnerText;
+            }
+            return string.Empty;
+        }
+
+        public List<Dictionary<string, string>> GetNodesValue(string nodeName, string subName)
+        {
+            List<Dictionary<string, string>> list = new List<Dictionary<string, string>>();
+            XmlElement node = this.GetNode(this.m_Root, nodeName);
+            if (node.ChildNodes.Count > 0)
+            {
+                foreach (XmlElement element2 in node.ChildNodes)
+                {
+                    if (element2.Name == subName)
+                    {
+                        Dictionary<string, string> item = new Dictionary<string, string>();
+                        foreach (XmlElement element3 in element2.ChildNodes)
+                        {
+                            item.Add(element3.Name, element3.InnerText);
+                        }
+                        list.Add(item);
+                    }
+                }
+            }
+            return list;
+        }
+
+        public static XmlLoader Load(string filePath)
+        {
+            try
+            {
+                if (!System.IO.File.Exists(filePath))
+                {
+                    AppLog.Error("xml file is not exist!FileName: " + filePath);
+                    return null;
+                }
+                XmlDocument document = new XmlDocument();
+                document.XmlResolver = null;
+                document.Load(filePath);
+                return new XmlLoader { 
+                    m_Root = document.DocumentElement,
+                    m_szFileName = filePath
+                };
+            }
+            catch (Exception exception)
+            {
+                AppLog.Error(exception.Message);
+            }
+            return null;
+        }
+    }
+}
