@@ -1,0 +1,63 @@
+using System;
+using System.IO;
+using Xunit;
+
+namespace Update.Tests
+{
+    public class RulesTests : IDisposable
+    {
+        private readonly string m_dir = Path.Combine( Path.GetTempPath(), "UpdateRules" + Guid.NewGuid().ToString( "N" ) );
+
+        public RulesTests()
+        {
+            Directory.CreateDirectory( m_dir );
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete( m_dir, true );
+        }
+
+        private string Write( string name, string text )
+        {
+            string path = Path.Combine( m_dir, name );
+            File.WriteAllText( path, text );
+            return path;
+        }
+
+        [Fact]
+        public void VesionCompare_IsTrueOnlyForANewerVersion()
+        {
+            Assert.True( FileCompare.VesionCompare( "1.2.10", "1.2.9" ) );
+            Assert.False( FileCompare.VesionCompare( "1.2.9", "1.10.0" ) );
+            Assert.False( FileCompare.VesionCompare( "1.2.0", "1.2.0" ) );
+            Assert.True( FileCompare.VesionCompare( "1.0.0.1", "1.0.0" ) );
+        }
+
+        [Fact]
+        public void CompareMd5_IsTrueOnlyForTheSameContent()
+        {
+            string a = Write( "a.xml", "<a>1</a>" );
+            Assert.True( FileCompare.CompareMd5( a, Write( "b.xml", "<a>1</a>" ) ) );
+            Assert.False( FileCompare.CompareMd5( a, Write( "c.xml", "<a>2</a>" ) ) );
+            Assert.False( FileCompare.CompareMd5( a, Path.Combine( m_dir, "missing.xml" ) ) );
+        }
+
+        [Fact]
+        public void XmlLoader_ReadsNodesOfAFileList()
+        {
+            XmlLoader loader = XmlLoader.Load( Write( "list.xml",
+                "<FileList><Head><MainVersion>1.1.0</MainVersion></Head><UpdataFiles>" +
+                "<File><Name>sub/a.txt</Name><Version>1.1</Version></File>" +
+                "<File><Name>b.txt</Name><Version>1.0</Version></File></UpdataFiles></FileList>" ) );
+
+            Assert.Equal( "1.1.0", loader.GetNodeValue( "MainVersion" ) );
+            Assert.Equal( string.Empty, loader.GetNodeValue( "VersionInfo" ) );
+            var files = loader.GetNodesValue( "UpdataFiles", "File" );
+            Assert.Equal( 2, files.Count );
+            Assert.Equal( "sub/a.txt", files[0]["Name"] );
+            Assert.Equal( "1.0", files[1]["Version"] );
+            Assert.Null( XmlLoader.Load( Path.Combine( m_dir, "missing.xml" ) ) );
+        }
+    }
+}
