@@ -109,7 +109,8 @@ namespace Update
                 {
                     updataManage.DownLoadConfig(frmChecking);
                 });
-                thCheck.Start();
+                // 对话框显示后再开始下载，下载结束时才能关闭它
+                frmChecking.Shown += (s, e) => thCheck.Start();
                 if (frmChecking.ShowDialog() != DialogResult.OK)
                 {
                     FrmAsk frmcfgAsk = new FrmAsk();
