@@ -118,6 +118,7 @@ namespace Update
             this.panel1.MouseMove += new MouseEventHandler( PMouseMove );
             this.panel1.MouseUp += new MouseEventHandler( PMouseUp );
             this.m_lbContext.Text = txt;
+            this.m_txt = txt;
         }
 
         public void SetContext( string txt )
