@@ -18,13 +18,6 @@ namespace Update.Tests
             Directory.Delete( m_dir, true );
         }
 
-        private string Write( string name, string text )
-        {
-            string path = Path.Combine( m_dir, name );
-            File.WriteAllText( path, text );
-            return path;
-        }
-
         [Fact]
         public void VesionCompare_IsTrueOnlyForANewerVersion()
         {
@@ -37,16 +30,16 @@ namespace Update.Tests
         [Fact]
         public void CompareMd5_IsTrueOnlyForTheSameContent()
         {
-            string a = Write( "a.xml", "<a>1</a>" );
-            Assert.True( FileCompare.CompareMd5( a, Write( "b.xml", "<a>1</a>" ) ) );
-            Assert.False( FileCompare.CompareMd5( a, Write( "c.xml", "<a>2</a>" ) ) );
+            string a = UpdateScene.Write( m_dir, "a.xml", "<a>1</a>" );
+            Assert.True( FileCompare.CompareMd5( a, UpdateScene.Write( m_dir, "b.xml", "<a>1</a>" ) ) );
+            Assert.False( FileCompare.CompareMd5( a, UpdateScene.Write( m_dir, "c.xml", "<a>2</a>" ) ) );
             Assert.False( FileCompare.CompareMd5( a, Path.Combine( m_dir, "missing.xml" ) ) );
         }
 
         [Fact]
         public void XmlLoader_ReadsNodesOfAFileList()
         {
-            XmlLoader loader = XmlLoader.Load( Write( "list.xml",
+            XmlLoader loader = XmlLoader.Load( UpdateScene.Write( m_dir, "list.xml",
                 "<FileList><Head><MainVersion>1.1.0</MainVersion></Head><UpdataFiles>" +
                 "<File><Name>sub/a.txt</Name><Version>1.1</Version></File>" +
                 "<File><Name>b.txt</Name><Version>1.0</Version></File></UpdataFiles></FileList>" ) );

@@ -62,11 +62,12 @@ namespace Update.Tests
             Directory.Delete( m_root, true );
         }
 
-        public static void Write( string dir, string name, string text )
+        public static string Write( string dir, string name, string text )
         {
             string path = Path.Combine( dir, name );
             Directory.CreateDirectory( Path.GetDirectoryName( path ) );
             File.WriteAllText( path, text );
+            return path;
         }
 
         /// <summary>A file list; each file is given as "Name=Version".</summary>
