@@ -19,7 +19,8 @@ namespace Update
                 AppLog.Error( "File is not exist can't compare MD5!" );
                 return false;
             }
-            return GetMD5HashFromFile( file1 ) == GetMD5HashFromFile( file2 );
+            string md5 = GetMD5HashFromFile( file1 );
+            return md5 != "" && md5 == GetMD5HashFromFile( file2 );
         }
         /// <summary>
         /// 计算文件的MD5值
@@ -30,7 +31,7 @@ namespace Update
         {
             try
             {
-                FileStream file = new FileStream( fileName, FileMode.Open );
+                FileStream file = new FileStream( fileName, FileMode.Open, FileAccess.Read );
                 MD5 md5 = new MD5CryptoServiceProvider();
                 byte[] retVal = md5.ComputeHash( file );
                 file.Close();
@@ -50,14 +51,10 @@ namespace Update
 
         public static bool VesionCompare( string version1, string version2 )
         {
-            string[] Lstr1 = version1.Split( '.' );
-            string[] Lstr2 = version2.Split( '.' );
+            string[] Lstr1 = version1.Split( new char[] { '.' }, StringSplitOptions.RemoveEmptyEntries );
+            string[] Lstr2 = version2.Split( new char[] { '.' }, StringSplitOptions.RemoveEmptyEntries );
 
-            if (Lstr1.Count() > Lstr2.Count())
-            {
-                return true;
-            }
-            for (int i = 0; i < Lstr1.Count(); i++)
+            for (int i = 0; i < Lstr1.Count() && i < Lstr2.Count(); i++)
             {
                 if (System.Int32.Parse( Lstr1[i].Trim() ) > System.Int32.Parse( Lstr2[i].Trim() ))
                 {
@@ -68,7 +65,7 @@ namespace Update
                     return false;
                 }
             }
-            return false;
+            return Lstr1.Count() > Lstr2.Count();
         }
     }
 }

@@ -3,6 +3,7 @@ namespace Update
     using System;
     using System.Collections.Generic;
     using System.IO;
+    using System.Linq;
     using System.Xml;
 
     public class XmlLoader
@@ -55,14 +56,14 @@ namespace Update
         {
             List<Dictionary<string, string>> list = new List<Dictionary<string, string>>();
             XmlElement node = this.GetNode(this.m_Root, nodeName);
-            if (node.ChildNodes.Count > 0)
+            if ((node != null) && (node.ChildNodes.Count > 0))
             {
-                foreach (XmlElement element2 in node.ChildNodes)
+                foreach (XmlElement element2 in node.ChildNodes.OfType<XmlElement>())
                 {
                     if (element2.Name == subName)
                     {
                         Dictionary<string, string> item = new Dictionary<string, string>();
-                        foreach (XmlElement element3 in element2.ChildNodes)
+                        foreach (XmlElement element3 in element2.ChildNodes.OfType<XmlElement>())
                         {
                             item.Add(element3.Name, element3.InnerText);
                         }

@@ -25,15 +25,27 @@ namespace Update.Tests
             Assert.False( FileCompare.VesionCompare( "1.2.9", "1.10.0" ) );
             Assert.False( FileCompare.VesionCompare( "1.2.0", "1.2.0" ) );
             Assert.True( FileCompare.VesionCompare( "1.0.0.1", "1.0.0" ) );
+            Assert.False( FileCompare.VesionCompare( "1.9.9.9", "2.0.0" ) );
+            Assert.True( FileCompare.VesionCompare( "1.1.0", "" ) );
         }
 
         [Fact]
         public void CompareMd5_IsTrueOnlyForTheSameContent()
         {
             string a = UpdateScene.Write( m_dir, "a.xml", "<a>1</a>" );
-            Assert.True( FileCompare.CompareMd5( a, UpdateScene.Write( m_dir, "b.xml", "<a>1</a>" ) ) );
+            string b = UpdateScene.Write( m_dir, "b.xml", "<a>1</a>" );
+            Assert.True( FileCompare.CompareMd5( a, b ) );
             Assert.False( FileCompare.CompareMd5( a, UpdateScene.Write( m_dir, "c.xml", "<a>2</a>" ) ) );
             Assert.False( FileCompare.CompareMd5( a, Path.Combine( m_dir, "missing.xml" ) ) );
+            using (File.OpenRead( a ))
+            {
+                Assert.True( FileCompare.CompareMd5( a, b ) );
+            }
+            using (File.Open( a, FileMode.Open, FileAccess.Read, FileShare.None ))
+            using (File.Open( b, FileMode.Open, FileAccess.Read, FileShare.None ))
+            {
+                Assert.False( FileCompare.CompareMd5( a, b ) );
+            }
         }
 
         [Fact]
@@ -41,8 +53,8 @@ namespace Update.Tests
         {
             XmlLoader loader = XmlLoader.Load( UpdateScene.Write( m_dir, "list.xml",
                 "<FileList><Head><MainVersion>1.1.0</MainVersion></Head><UpdataFiles>" +
-                "<File><Name>sub/a.txt</Name><Version>1.1</Version></File>" +
-                "<File><Name>b.txt</Name><Version>1.0</Version></File></UpdataFiles></FileList>" ) );
+                "<File><Name>sub/a.txt</Name><Version>1.1</Version></File><!-- b -->" +
+                "<File><Name>b.txt</Name><!-- 1.0 --><Version>1.0</Version></File></UpdataFiles></FileList>" ) );
 
             Assert.Equal( "1.1.0", loader.GetNodeValue( "MainVersion" ) );
             Assert.Equal( string.Empty, loader.GetNodeValue( "VersionInfo" ) );
@@ -50,6 +62,7 @@ namespace Update.Tests
             Assert.Equal( 2, files.Count );
             Assert.Equal( "sub/a.txt", files[0]["Name"] );
             Assert.Equal( "1.0", files[1]["Version"] );
+            Assert.Empty( loader.GetNodesValue( "Missing", "File" ) );
             Assert.Null( XmlLoader.Load( Path.Combine( m_dir, "missing.xml" ) ) );
         }
     }
