@@ -54,51 +54,61 @@ namespace Update
                m_ftpRequest.Method = "RETR";
                FtpWebResponse response =
                     ( FtpWebResponse )m_ftpRequest.GetResponse();
-               AppLog.Info( "GetResponse finished." );
-                if (response == null)
+                try
                 {
-                    AppLog.Info( "response is null." );
-                    return false;
-                }
-               ftpStream = response.GetResponseStream();
-                AppLog.Info( "GetResponseStream finished." );
-               int m = dstFileName.LastIndexOf( "/" );
-               int n = dstFileName.LastIndexOf( "\\" );
-               if (m > 0 || n > 0)
-               {
-                   String filename = dstFileName.Substring( m>n?m:n );
-                   String strTempPath = dstFileName.Substring( 0, m>n?m:n );
-                    if (!Directory.Exists( dstDir + "/" + strTempPath ))
+                   AppLog.Info( "GetResponse finished." );
+                    if (response == null)
                     {
-                        Directory.CreateDirectory( dstDir + "/" + strTempPath );
-                        AppLog.Info( "CreateDirectory dstDir: " + dstDir + "/" + strTempPath );
+                        AppLog.Info( "response is null." );
+                        return false;
                     }
-               }
-               outputStream = File.Create( dstDir + "/" + dstFileName );
-               AppLog.Info( "Create successed filepath: " + dstDir + "/" + dstFileName );
+                   ftpStream = response.GetResponseStream();
+                    AppLog.Info( "GetResponseStream finished." );
+                   int m = dstFileName.LastIndexOf( "/" );
+                   int n = dstFileName.LastIndexOf( "\\" );
+                   if (m > 0 || n > 0)
+                   {
+                       String filename = dstFileName.Substring( m>n?m:n );
+                       String strTempPath = dstFileName.Substring( 0, m>n?m:n );
+                        if (!Directory.Exists( dstDir + "/" + strTempPath ))
+                        {
+                            Directory.CreateDirectory( dstDir + "/" + strTempPath );
+                            AppLog.Info( "CreateDirectory dstDir: " + dstDir + "/" + strTempPath );
+                        }
+                   }
+                   outputStream = File.Create( dstDir + "/" + dstFileName );
+                   AppLog.Info( "Create successed filepath: " + dstDir + "/" + dstFileName );
 
-                byte[] buffer = new byte[1024];
-                while( true )
-                {
-                    int readCount = ftpStream.Read( buffer, 0, buffer.Length );
-                    if (readCount == 0)
+                    byte[] buffer = new byte[1024];
+                    while( true )
                     {
-                        break;
+                        int readCount = ftpStream.Read( buffer, 0, buffer.Length );
+                        if (readCount == 0)
+                        {
+                            break;
+                        }
+                        outputStream.Write( buffer, 0, readCount );
                     }
-                    outputStream.Write( buffer, 0, readCount );
+                    AppLog.Info( srcFileName + " Update finished! " );
                 }
-                AppLog.Info( srcFileName + " Update finished! " );
-                if (reader != null)
+                finally
                 {
-                    reader.Close();
-                }
-                if (outputStream != null)
-                {
-                    outputStream.Close();
-                }
-                if (ftpStream != null)
-                {
-                    ftpStream.Close();
+                    if (reader != null)
+                    {
+                        reader.Close();
+                    }
+                    if (outputStream != null)
+                    {
+                        outputStream.Close();
+                    }
+                    if (ftpStream != null)
+                    {
+                        ftpStream.Close();
+                    }
+                    if (response != null)
+                    {
+                        response.Close();
+                    }
                 }
             }
             catch (UriFormatException e)
