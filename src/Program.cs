@@ -64,11 +64,8 @@ namespace Update
             {
                 AppLog.Info("ProcessName.Equals(Update_)！");
                 Computer my = new Computer();
-                // The renames are resolved against the working directory, while the delete below
-                // uses Application.StartupPath, so both steps assume the two directories are the
-                // same.
-                my.FileSystem.RenameFile("Update.exe", "Update_D.exe");
-                my.FileSystem.RenameFile("Update_.exe", "Update.exe");
+                my.FileSystem.RenameFile(Application.StartupPath + "/Update.exe", "Update_D.exe");
+                my.FileSystem.RenameFile(Application.StartupPath + "/Update_.exe", "Update.exe");
                 AppLog.Info("Before Rename Update.exe！");
                 if (File.Exists(Application.StartupPath + "/Update_D.exe"))
                 {

@@ -285,8 +285,8 @@ namespace Update
                 if (System.IO.File.Exists(Application.StartupPath + "/Update_.exe"))
                 {
                     Computer computer = new Computer();
-                    computer.FileSystem.RenameFile("Update.exe", "Update_D.exe");
-                    computer.FileSystem.RenameFile("Update_.exe", "Update.exe");
+                    computer.FileSystem.RenameFile(Application.StartupPath + "/Update.exe", "Update_D.exe");
+                    computer.FileSystem.RenameFile(Application.StartupPath + "/Update_.exe", "Update.exe");
                     AppLog.Info("Rename Update.exe！");
                 }
                 if (System.IO.File.Exists(Application.StartupPath + "/" + this.m_processName + ".exe"))

@@ -41,11 +41,13 @@ namespace Update.Tests
         [Fact]
         public void BackgroundUpdate_DownloadsNewerFilesDropsRemovedOnesAndKeepsTheNewList()
         {
-            using (UpdateScene scene = NewerOnServer( "sub/a.txt=1.1", "b.txt=1.0" ))
+            using (UpdateScene scene = NewerOnServer( "sub/a.txt=1.1", "b.txt=1.0", "Update_.exe=1.0" ))
             {
-                Assert.Equal( 0, scene.Run( "Update.exe", "App 2" ) );
+                UpdateScene.Write( scene.Server, "App/Update_.exe", "new exe" );
+                Assert.Equal( 0, scene.Run( "Update.exe", "App 2", scene.Server ) );
 
                 Assert.Equal( "new a", scene.Read( "sub/a.txt" ) );
+                Assert.Equal( "new exe", scene.Read( "Update.exe" ) );
                 Assert.Equal( "old b", scene.Read( "b.txt" ) );
                 Assert.False( scene.Has( "c.txt" ) );
                 Assert.Equal( File.ReadAllText( Path.Combine( scene.Server, "App/updateFileList.xml" ) ), scene.Read( "updateFileList.xml" ) );
@@ -107,7 +109,7 @@ namespace Update.Tests
             {
                 byte[] copy = File.ReadAllBytes( Path.Combine( scene.Client, "Update.exe" ) ).Concat( new byte[] { 1 } ).ToArray();
                 File.WriteAllBytes( Path.Combine( scene.Client, "Update_.exe" ), copy );
-                Assert.Equal( 0, scene.Run( "Update_.exe", "App" ) );
+                Assert.Equal( 0, scene.Run( "Update_.exe", "App", scene.Server ) );
 
                 Assert.Equal( copy, File.ReadAllBytes( Path.Combine( scene.Client, "Update.exe" ) ) );
                 Assert.False( scene.Has( "Update_.exe" ) );

@@ -92,11 +92,11 @@ namespace Update.Tests
             return File.Exists( Path.Combine( Client, name ) );
         }
 
-        /// <summary>Runs the given exe of the client folder under mono; returns its exit code (-1 reads 255).</summary>
-        public int Run( string exe, string args )
+        /// <summary>Runs the given exe of the client folder under mono, from workDir or else the client folder; returns its exit code (-1 reads 255).</summary>
+        public int Run( string exe, string args, string workDir = null )
         {
-            ProcessStartInfo info = new ProcessStartInfo( "mono", exe + " " + args )
-                { UseShellExecute = false, WorkingDirectory = Client, RedirectStandardOutput = true };
+            ProcessStartInfo info = new ProcessStartInfo( "mono", Path.Combine( Client, exe ) + " " + args )
+                { UseShellExecute = false, WorkingDirectory = workDir ?? Client, RedirectStandardOutput = true };
             using (Process process = Process.Start( info ))
             {
                 process.StandardOutput.ReadToEnd();
