@@ -70,6 +70,7 @@ namespace Update
             this.m_lbContext.Text = context;
             Graphics gp = this.m_lbContext.CreateGraphics();
             SizeF length = gp.MeasureString( this.m_lbContext.Text, this.m_lbContext.Font );
+            gp.Dispose();
             int addheight =(int)length.Height - 35;
             this.Height = 200 + (addheight > 0 ? addheight : 0);
             int addwidth = (int)length.Width - 140;

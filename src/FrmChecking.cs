@@ -56,6 +56,7 @@ namespace Update
                 m_click = 0;
             }
             int iRes = m_click % 8;
+            Image old = this.m_pic.Image;
             switch (iRes)
             {
                 case 0:
@@ -85,6 +86,10 @@ namespace Update
                 default:
                     this.m_pic.Image = this.GetResourceImage("更新1");
                     break;
+            }
+            if (old != null)
+            {
+                old.Dispose();
             }
             switch( m_click % 16 )
             {
@@ -124,6 +129,7 @@ namespace Update
         public void SetContext( string txt )
         {
             this.m_lbContext.Text = txt;
+            this.m_txt = txt;
         }
 
         public void PMouseUp( object sender, MouseEventArgs e )

@@ -23,7 +23,14 @@ namespace Update
                 {
                     // Kill only requests termination, so the list is queried again below until it
                     // empties.
-                    process.Kill();
+                    try
+                    {
+                        process.Kill();
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        // 进程已退出
+                    }
                 }
 
                 while (processes.Count() > 0 && iCount > 0)
