@@ -30,19 +30,12 @@ namespace Update
 
         private void CloseForm(Form frm)
         {
-            Action method = null;
             try
             {
-                Thread.Sleep(0x3e8);
+                Thread.Sleep(1000);
                 if ((frm != null) && frm.InvokeRequired)
                 {
-                    if (method == null)
-                    {
-                        method = delegate {
-                            frm.Close();
-                        };
-                    }
-                    frm.BeginInvoke(method);
+                    frm.BeginInvoke(new Action(frm.Close));
                 }
             }
             catch (Exception exception)
@@ -53,7 +46,7 @@ namespace Update
 
         public bool CheckConfig()
         {
-            return FileCompare.CompareMd5(System.Windows.Forms.Application.StartupPath + "/" + this.m_fileListOld, Application.StartupPath + "/updateFileListNew.xml");
+            return FileCompare.CompareMd5(Application.StartupPath + "/" + this.m_fileListOld, Application.StartupPath + "/" + m_fileListNew);
         }
 
         public bool CheckMainVersion()
@@ -65,8 +58,8 @@ namespace Update
             {
                 str = loader.GetNodeValue("MainVersion");
             }
-            AppLog.Info("CheckMainVersion-loadxml: " + Application.StartupPath + "/updateFileListNew.xml");
-            XmlLoader loader2 = XmlLoader.Load(Application.StartupPath + "/updateFileListNew.xml");
+            AppLog.Info("CheckMainVersion-loadxml: " + Application.StartupPath + "/" + m_fileListNew);
+            XmlLoader loader2 = XmlLoader.Load(Application.StartupPath + "/" + m_fileListNew);
             if (loader2 != null)
             {
                 str2 = loader2.GetNodeValue("MainVersion");
@@ -78,8 +71,8 @@ namespace Update
         {
             try
             {
-                AppLog.Info("Delete config, path: " + Application.StartupPath + "/updateFileListNew.xml");
-                System.IO.File.Delete(Application.StartupPath + "/updateFileListNew.xml");
+                AppLog.Info("Delete config, path: " + Application.StartupPath + "/" + m_fileListNew);
+                System.IO.File.Delete(Application.StartupPath + "/" + m_fileListNew);
             }
             catch (Exception exception)
             {
@@ -91,8 +84,8 @@ namespace Update
         {
             try
             {
-                AppLog.Info("DownLoadConfig,path: " + Application.StartupPath + "; src name : " + this.m_processName + "/" + this.m_fileListOld + " dst name: updateFileListNew.xml");
-                bool flag = this.m_ftp.DownLoadFile(Application.StartupPath, this.m_processName + "/" + this.m_fileListOld, "updateFileListNew.xml");
+                AppLog.Info("DownLoadConfig,path: " + Application.StartupPath + "; src name : " + this.m_processName + "/" + this.m_fileListOld + " dst name: " + m_fileListNew);
+                bool flag = this.m_ftp.DownLoadFile(Application.StartupPath, this.m_processName + "/" + this.m_fileListOld, m_fileListNew);
                 if ((frm != null) && frm.InvokeRequired)
                 {
                     frm.DialogResult = flag ? DialogResult.OK : DialogResult.Cancel;
@@ -118,28 +111,24 @@ namespace Update
                 {
                     nodesValue = loader.GetNodesValue("UpdataFiles", "File");
                 }
-                AppLog.Info("DownFiles-loadxml: " + Application.StartupPath + "/updateFileListNew.xml");
-                FrmAsk ask;
-                Dictionary<string, string> item;
-                XmlLoader loader2 = XmlLoader.Load(Application.StartupPath + "/updateFileListNew.xml");
+                AppLog.Info("DownFiles-loadxml: " + Application.StartupPath + "/" + m_fileListNew);
+                XmlLoader loader2 = XmlLoader.Load(Application.StartupPath + "/" + m_fileListNew);
                 List<Dictionary<string, string>> source = new List<Dictionary<string, string>>();
                 if (loader2 != null)
                 {
                     source = loader2.GetNodesValue("UpdataFiles", "File");
                 }
-                if (source.Count<Dictionary<string, string>>() > 0)
+                if (source.Count() > 0)
                 {
                     foreach (Dictionary<string, string> dictionary2 in source)
                     {
                         string fileName = dictionary2["Name"];
-                        if ((loader != null) && (nodesValue.Count<Dictionary<string, string>>() > 0))
+                        if ((loader != null) && (nodesValue.Count() > 0))
                         {
-                            item = nodesValue.Find(delegate (Dictionary<string, string> dic) {
-                                return dic["Name"] == fileName;
-                            });
-                            if ((item != null) && (item.Count<KeyValuePair<string, string>>() > 0))
+                            Dictionary<string, string> item = nodesValue.Find(dic => dic["Name"] == fileName);
+                            if ((item != null) && (item.Count() > 0))
                             {
-                                AppLog.Info(string.Concat(new object[] { "VesionCompare fileName: ", fileName, " version1:", dictionary2["Version"], " version2: ", item["Version"] }));
+                                AppLog.Info("VesionCompare fileName: " + fileName + " version1:" + dictionary2["Version"] + " version2: " + item["Version"]);
                                 if (!FileCompare.VesionCompare(dictionary2["Version"], item["Version"]))
                                 {
                                     continue;
@@ -163,7 +152,7 @@ namespace Update
                 foreach (Dictionary<string, string> dictionary3 in nodesValue)
                 {
                     string str = dictionary3["Name"];
-                    item = source.Find(dic => dic["Name"].Replace(@"\", "/") == str.Replace(@"\", "/"));
+                    Dictionary<string, string> item = source.Find(dic => dic["Name"].Replace(@"\", "/") == str.Replace(@"\", "/"));
                     if (item == null)
                     {
                         if (!IsInsideStartupPath(str))
@@ -186,7 +175,7 @@ namespace Update
                     AppLog.Error("Updating the following files failed: " + files);
                     if (this.m_strArg != "2")
                     {
-                        ask = new FrmAsk();
+                        FrmAsk ask = new FrmAsk();
                         ask.SetText(this.m_isEnglish ? "Updating the following files failed!" : "下列文件更新失败！", files);
                         ask.ShowButton(false, true);
                         ask.ShowDialog();
@@ -230,8 +219,8 @@ namespace Update
         public string GetVerisonInfo()
         {
             string nodeValue = "";
-            AppLog.Info("GetVerisonInfo-loadxml: " + Application.StartupPath + "/updateFileListNew.xml");
-            XmlLoader loader = XmlLoader.Load(Application.StartupPath + "/updateFileListNew.xml");
+            AppLog.Info("GetVerisonInfo-loadxml: " + Application.StartupPath + "/" + m_fileListNew);
+            XmlLoader loader = XmlLoader.Load(Application.StartupPath + "/" + m_fileListNew);
             if (loader != null)
             {
                 nodeValue = loader.GetNodeValue("VersionInfo");
@@ -254,7 +243,7 @@ namespace Update
             {
                 AppLog.Info(Application.StartupPath + "/updataFileList.xml is not exist！");
             }
-            XmlLoader loader = XmlLoader.Load(Application.StartupPath + "/updateConfig.xml");
+            XmlLoader loader = XmlLoader.Load(Application.StartupPath + "/" + m_pathConfig);
             if (loader != null)
             {
                 this.m_ip = loader.GetNodeValue("UdIp");
@@ -264,14 +253,14 @@ namespace Update
 
         public void PraseExe(string[] args)
         {
-            if (args.Count<string>() < 1)
+            if (args.Count() < 1)
             {
                 AppLog.Info("Insufficient input parameters!");
             }
             else
             {
                 this.m_processName = args[0];
-                if (args.Count<string>() >= 2)
+                if (args.Count() >= 2)
                 {
                     this.m_strArg = args[1];
                 }
@@ -282,11 +271,11 @@ namespace Update
         {
             try
             {
-                if (System.IO.File.Exists(Application.StartupPath + "/Update_.exe"))
+                if (System.IO.File.Exists(Application.StartupPath + "/" + m_strNewUpdateName))
                 {
                     Computer computer = new Computer();
-                    computer.FileSystem.RenameFile(Application.StartupPath + "/Update.exe", "Update_D.exe");
-                    computer.FileSystem.RenameFile(Application.StartupPath + "/Update_.exe", "Update.exe");
+                    computer.FileSystem.RenameFile(Application.StartupPath + "/" + m_strOldUpdateName, m_strDeleteName);
+                    computer.FileSystem.RenameFile(Application.StartupPath + "/" + m_strNewUpdateName, m_strOldUpdateName);
                     AppLog.Info("Rename Update.exe！");
                 }
                 if (System.IO.File.Exists(Application.StartupPath + "/" + this.m_processName + ".exe"))
@@ -311,7 +300,7 @@ namespace Update
         {
             try
             {
-                TaskManage.StopProcess("PPTService");
+                TaskManage.StopProcess(m_strPPTName);
                 TaskManage.StopProcess(this.m_processName);
             }
             catch (Exception exception)
@@ -363,10 +352,10 @@ namespace Update
                     AppLog.Info("Delete old filelist: " + Application.StartupPath + "//" + this.m_fileListOld);
                     System.IO.File.Delete(Application.StartupPath + "/" + this.m_fileListOld);
                 }
-                if (System.IO.File.Exists(Application.StartupPath + "/updateFileListNew.xml"))
+                if (System.IO.File.Exists(Application.StartupPath + "/" + m_fileListNew))
                 {
-                    System.IO.File.Move(Application.StartupPath + "/updateFileListNew.xml", Application.StartupPath + "/updateFileList.xml");
-                    AppLog.Info("Move ,new filelist: " + Application.StartupPath + "/updateFileListNew.xmldst filename: " + Application.StartupPath + "/updateFileList.xml");
+                    System.IO.File.Move(Application.StartupPath + "/" + m_fileListNew, Application.StartupPath + "/updateFileList.xml");
+                    AppLog.Info("Move ,new filelist: " + Application.StartupPath + "/" + m_fileListNew + "dst filename: " + Application.StartupPath + "/updateFileList.xml");
                 }
             }
             this.DeleteConfig();
