@@ -14,9 +14,9 @@ namespace Update
             m_lbTitle.ForeColor = Color.FromArgb( 51, 51, 51 );
             m_lbContext.ForeColor = Color.FromArgb( 102, 102, 102 );
             this.ShowInTaskbar = false;
-            this.panel1.MouseDown += new MouseEventHandler( MouseDown );
-            this.panel1.MouseMove += new MouseEventHandler( MouseMove );
-            this.panel1.MouseUp += new MouseEventHandler( MouseUp );
+            this.panel1.MouseDown += new MouseEventHandler( PMouseDown );
+            this.panel1.MouseMove += new MouseEventHandler( PMouseMove );
+            this.panel1.MouseUp += new MouseEventHandler( PMouseUp );
             this.StartPosition = FormStartPosition.CenterScreen;
             this.m_btClose.FlatStyle = FlatStyle.Flat;
             this.m_btUpdata.FlatStyle = FlatStyle.Flat;
@@ -34,12 +34,12 @@ namespace Update
             this.m_btClose.Text = LanguageManage.Instance().LanguageType == LanguageType.English ? "Close" : "关闭";
         }
 
-        public void MouseUp( object sender, MouseEventArgs e )
+        public void PMouseUp( object sender, MouseEventArgs e )
         {
             m_mouseDown = false;
         }
 
-        public void MouseMove( object sender, MouseEventArgs e )
+        public void PMouseMove( object sender, MouseEventArgs e )
         {
             if (m_mouseDown)
             {
@@ -48,7 +48,7 @@ namespace Update
             }
         }
 
-        public void MouseDown( object sender, MouseEventArgs e )
+        public void PMouseDown( object sender, MouseEventArgs e )
         {
             m_mouseDown = true;
             m_point = Cursor.Position;
@@ -69,11 +69,11 @@ namespace Update
             this.m_lbTitle.Text = title;
             this.m_lbContext.Text = context;
             Graphics gp = this.m_lbContext.CreateGraphics();
-            SizeF length = gp.MeasureString( this.m_lbContext.Text, this.m_lbContext.Font );
+            SizeF size = gp.MeasureString( this.m_lbContext.Text, this.m_lbContext.Font );
             gp.Dispose();
-            int addheight =(int)length.Height - 35;
+            int addheight =(int)size.Height - 35;
             this.Height = 200 + (addheight > 0 ? addheight : 0);
-            int addwidth = (int)length.Width - 140;
+            int addwidth = (int)size.Width - 140;
             this.Width = 440 + (addwidth > 0 ? addwidth : 0);
         }
 
