@@ -63,9 +63,9 @@ namespace Update
             if (cur.ProcessName.Equals("Update_"))
             {
                 AppLog.Info("ProcessName.Equals(Update_)！");
-                Computer my = new Computer();
-                my.FileSystem.RenameFile(Application.StartupPath + "/Update.exe", "Update_D.exe");
-                my.FileSystem.RenameFile(Application.StartupPath + "/Update_.exe", "Update.exe");
+                Computer computer = new Computer();
+                computer.FileSystem.RenameFile(Application.StartupPath + "/Update.exe", "Update_D.exe");
+                computer.FileSystem.RenameFile(Application.StartupPath + "/Update_.exe", "Update.exe");
                 AppLog.Info("Before Rename Update.exe！");
                 if (File.Exists(Application.StartupPath + "/Update_D.exe"))
                 {
@@ -83,7 +83,7 @@ namespace Update
             }
 
 
-             bool isce = LanguageManage.Instance().LanguageType == LanguageType.English;
+             bool isEnglish = LanguageManage.Instance().LanguageType == LanguageType.English;
             // At least one argument is required; PraseExe reads the mode into StrArg from these
             // arguments.
             if (args.Count() < 1)
@@ -101,7 +101,7 @@ namespace Update
             // being unreachable.
             if (updataManage.StrArg.Equals("1"))
             {//调试下载最新程序
-                FrmChecking frmChecking = new FrmChecking(isce?"Checkting…":"检测中");
+                FrmChecking frmChecking = new FrmChecking(isEnglish?"Checkting…":"检测中");
                 Thread thCheck = new Thread(() => 
                 {
                     updataManage.DownLoadConfig(frmChecking);
@@ -111,7 +111,7 @@ namespace Update
                 if (frmChecking.ShowDialog() != DialogResult.OK)
                 {
                     FrmAsk frmcfgAsk = new FrmAsk();
-                    frmcfgAsk.SetText(isce?"Prompt":"提示", isce? "Failed to access upgrading server!": "无法访问服务器!");
+                    frmcfgAsk.SetText(isEnglish?"Prompt":"提示", isEnglish? "Failed to access upgrading server!": "无法访问服务器!");
                     frmcfgAsk.ShowButton(false, true);
                     frmcfgAsk.ShowDialog();
                     return -1;
@@ -126,14 +126,14 @@ namespace Update
                         AppLog.Info("New version!");
                         string strMsg = updataManage.GetVerisonInfo();
                         FrmAsk frmAsk = new FrmAsk();
-                        frmAsk.SetText(isce? "New version": "检测到版本更新",
-                            strMsg + (isce? "Exit to update now?":"是否立即关闭程序进行更新？"));
+                        frmAsk.SetText(isEnglish? "New version": "检测到版本更新",
+                            strMsg + (isEnglish? "Exit to update now?":"是否立即关闭程序进行更新？"));
                         if (frmAsk.ShowDialog() == DialogResult.OK)
                         {
                             if (updataManage.Updata())
                             {
                                 FrmAsk upok = new FrmAsk();
-                                upok.SetText(isce? "Prompt":"提示", isce ? "Updated.":"更新结束!");
+                                upok.SetText(isEnglish? "Prompt":"提示", isEnglish ? "Updated.":"更新结束!");
                                 upok.ShowButton(false, true);
                                 upok.ShowDialog();
                             }
@@ -153,7 +153,7 @@ namespace Update
                     {
                         AppLog.Info("Latest version already.");
                         FrmAsk fask = new FrmAsk();
-                        fask.SetText(isce? "Prompt":"提示", isce ? "Latest version already.": "已经是最新版本!");
+                        fask.SetText(isEnglish? "Prompt":"提示", isEnglish ? "Latest version already.": "已经是最新版本!");
                         fask.ShowButton(false, true);
                         fask.ShowDialog();
                         // The downloaded configuration is deleted whenever no update is applied,
@@ -165,7 +165,7 @@ namespace Update
                 {
                     AppLog.Info("Latest version already.");
                     FrmAsk frmcfgAsk = new FrmAsk();
-                    frmcfgAsk.SetText(isce? "Prompt":"提示", isce ? "Latest version already." : "已经是最新版本!");
+                    frmcfgAsk.SetText(isEnglish? "Prompt":"提示", isEnglish ? "Latest version already." : "已经是最新版本!");
                     frmcfgAsk.ShowButton(false, true);
                     frmcfgAsk.ShowDialog();
                     updataManage.DeleteConfig();
@@ -185,14 +185,14 @@ namespace Update
                             {
                                 string strMsg = updataManage.GetVerisonInfo();
                                 FrmAsk frmAsk = new FrmAsk();
-                                frmAsk.SetText(isce? "New version":"检测到版本更新",
-                                    strMsg + (isce?"Exit to update now?":"是否立即关闭程序进行更新？"));
+                                frmAsk.SetText(isEnglish? "New version":"检测到版本更新",
+                                    strMsg + (isEnglish?"Exit to update now?":"是否立即关闭程序进行更新？"));
                                 if (frmAsk.ShowDialog() == DialogResult.OK)
                                 {
                                     if (updataManage.Updata())
                                     {
                                         FrmAsk upok = new FrmAsk();
-                                        upok.SetText(isce? "Prompt":"提示", isce ? "Updated." : "更新结束!");
+                                        upok.SetText(isEnglish? "Prompt":"提示", isEnglish ? "Updated." : "更新结束!");
                                         upok.ShowButton(false, true);
                                         upok.ShowDialog();
                                         AppLog.Info("Update finished！");
