@@ -11,7 +11,7 @@ namespace Update
         const int g_ticksUp = 10000;
         bool m_mouseDown;
         private Point m_point;
-        private int m_click;
+        private int m_tick;
         private bool m_bUpdateSuccessed;
         private string m_txt =  LanguageManage.Instance().LanguageType == LanguageType.English ? "Updating" : "更新中";
 
@@ -51,11 +51,11 @@ namespace Update
 
         private void m_timer_Tick(object sender, EventArgs e)
         {
-            if (m_click > g_ticksUp)
+            if (m_tick > g_ticksUp)
             {
-                m_click = 0;
+                m_tick = 0;
             }
-            int iRes = m_click % 8;
+            int iRes = m_tick % 8;
             Image old = this.m_pic.Image;
             switch (iRes)
             {
@@ -91,7 +91,7 @@ namespace Update
             {
                 old.Dispose();
             }
-            switch( m_click % 16 )
+            switch( m_tick % 16 )
             {
             case 0:         case 1:        case 2:         case 3:
                 this.m_lbContext.Text = m_txt;
@@ -109,7 +109,7 @@ namespace Update
                     this.m_lbContext.Text = m_txt + "...";
                    break;
             }
-            m_click++;
+            m_tick++;
         }
 
         public FrmChecking( string txt )
