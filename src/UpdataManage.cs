@@ -51,20 +51,20 @@ namespace Update
 
         public bool CheckMainVersion()
         {
-            string str = "";
-            string str2 = "";
+            string oldVersion = "";
+            string newVersion = "";
             XmlLoader loader = XmlLoader.Load(Application.StartupPath + "/" + this.m_fileListOld);
             if (loader != null)
             {
-                str = loader.GetNodeValue("MainVersion");
+                oldVersion = loader.GetNodeValue("MainVersion");
             }
             AppLog.Info("CheckMainVersion-loadxml: " + Application.StartupPath + "/" + m_fileListNew);
-            XmlLoader loader2 = XmlLoader.Load(Application.StartupPath + "/" + m_fileListNew);
-            if (loader2 != null)
+            XmlLoader newLoader = XmlLoader.Load(Application.StartupPath + "/" + m_fileListNew);
+            if (newLoader != null)
             {
-                str2 = loader2.GetNodeValue("MainVersion");
+                newVersion = newLoader.GetNodeValue("MainVersion");
             }
-            return FileCompare.VesionCompare(str2, str);
+            return FileCompare.VesionCompare(newVersion, oldVersion);
         }
 
         public void DeleteConfig()
@@ -85,12 +85,12 @@ namespace Update
             try
             {
                 AppLog.Info("DownLoadConfig,path: " + Application.StartupPath + "; src name : " + this.m_processName + "/" + this.m_fileListOld + " dst name: " + m_fileListNew);
-                bool flag = this.m_ftp.DownLoadFile(Application.StartupPath, this.m_processName + "/" + this.m_fileListOld, m_fileListNew);
+                bool bRes = this.m_ftp.DownLoadFile(Application.StartupPath, this.m_processName + "/" + this.m_fileListOld, m_fileListNew);
                 if ((frm != null) && frm.InvokeRequired)
                 {
-                    frm.DialogResult = flag ? DialogResult.OK : DialogResult.Cancel;
+                    frm.DialogResult = bRes ? DialogResult.OK : DialogResult.Cancel;
                 }
-                return flag;
+                return bRes;
             }
             catch (Exception exception)
             {
@@ -101,35 +101,35 @@ namespace Update
 
         private void DownFiles(FrmChecking frm)
         {
-            bool flag = true;
+            bool bRes = true;
             try
             {
-                List<string> list = new List<string>();
+                List<string> failedFiles = new List<string>();
                 XmlLoader loader = XmlLoader.Load(Application.StartupPath + "/" + this.m_fileListOld);
-                List<Dictionary<string, string>> nodesValue = new List<Dictionary<string, string>>();
+                List<Dictionary<string, string>> oldFiles = new List<Dictionary<string, string>>();
                 if (loader != null)
                 {
-                    nodesValue = loader.GetNodesValue("UpdataFiles", "File");
+                    oldFiles = loader.GetNodesValue("UpdataFiles", "File");
                 }
                 AppLog.Info("DownFiles-loadxml: " + Application.StartupPath + "/" + m_fileListNew);
-                XmlLoader loader2 = XmlLoader.Load(Application.StartupPath + "/" + m_fileListNew);
-                List<Dictionary<string, string>> source = new List<Dictionary<string, string>>();
-                if (loader2 != null)
+                XmlLoader newLoader = XmlLoader.Load(Application.StartupPath + "/" + m_fileListNew);
+                List<Dictionary<string, string>> newFiles = new List<Dictionary<string, string>>();
+                if (newLoader != null)
                 {
-                    source = loader2.GetNodesValue("UpdataFiles", "File");
+                    newFiles = newLoader.GetNodesValue("UpdataFiles", "File");
                 }
-                if (source.Count() > 0)
+                if (newFiles.Count() > 0)
                 {
-                    foreach (Dictionary<string, string> dictionary2 in source)
+                    foreach (Dictionary<string, string> newFile in newFiles)
                     {
-                        string fileName = dictionary2["Name"];
-                        if ((loader != null) && (nodesValue.Count() > 0))
+                        string fileName = newFile["Name"];
+                        if ((loader != null) && (oldFiles.Count() > 0))
                         {
-                            Dictionary<string, string> item = nodesValue.Find(dic => dic["Name"] == fileName);
+                            Dictionary<string, string> item = oldFiles.Find(dic => dic["Name"] == fileName);
                             if ((item != null) && (item.Count() > 0))
                             {
-                                AppLog.Info("VesionCompare fileName: " + fileName + " version1:" + dictionary2["Version"] + " version2: " + item["Version"]);
-                                if (!FileCompare.VesionCompare(dictionary2["Version"], item["Version"]))
+                                AppLog.Info("VesionCompare fileName: " + fileName + " version1:" + newFile["Version"] + " version2: " + item["Version"]);
+                                if (!FileCompare.VesionCompare(newFile["Version"], item["Version"]))
                                 {
                                     continue;
                                 }
@@ -138,35 +138,35 @@ namespace Update
                         if (!IsInsideStartupPath(fileName))
                         {
                             AppLog.Error("File name outside of application folder: " + fileName);
-                            flag = false;
-                            list.Add(fileName);
+                            bRes = false;
+                            failedFiles.Add(fileName);
                             continue;
                         }
                         if (!this.m_ftp.DownLoadFile(Application.StartupPath, this.m_processName + "/" + fileName, fileName))
                         {
-                            flag = false;
-                            list.Add(fileName);
+                            bRes = false;
+                            failedFiles.Add(fileName);
                         }
                     }
                 }
-                foreach (Dictionary<string, string> dictionary3 in nodesValue)
+                foreach (Dictionary<string, string> oldFile in oldFiles)
                 {
-                    string str = dictionary3["Name"];
-                    Dictionary<string, string> item = source.Find(dic => dic["Name"].Replace(@"\", "/") == str.Replace(@"\", "/"));
+                    string oldName = oldFile["Name"];
+                    Dictionary<string, string> item = newFiles.Find(dic => dic["Name"].Replace(@"\", "/") == oldName.Replace(@"\", "/"));
                     if (item == null)
                     {
-                        if (!IsInsideStartupPath(str))
+                        if (!IsInsideStartupPath(oldName))
                         {
-                            AppLog.Error("File name outside of application folder: " + str);
+                            AppLog.Error("File name outside of application folder: " + oldName);
                             continue;
                         }
-                        System.IO.File.Delete(Application.StartupPath + "/" + str);
+                        System.IO.File.Delete(Application.StartupPath + "/" + oldName);
                     }
                 }
-                if (!flag)
+                if (!bRes)
                 {
                     string files = " ";
-                    list.ForEach(delegate (string file) {
+                    failedFiles.ForEach(delegate (string file) {
                         files = files + file;
                         files = files + "、";
                     });
@@ -184,12 +184,12 @@ namespace Update
             }
             catch (Exception exception)
             {
-                flag = false;
+                bRes = false;
                 AppLog.Error(exception.Message);
             }
             if (frm != null)
             {
-                frm.SetResult(flag);
+                frm.SetResult(bRes);
             }
             if (this.StrArg != "2")
             {
@@ -342,10 +342,10 @@ namespace Update
             return true;
         }
 
-        private void frm_ActUpdateFinished(bool obj)
+        private void frm_ActUpdateFinished(bool bRes)
         {
-            AppLog.Info("frm_ActUpdateFinished,result: " + obj);
-            if (obj)
+            AppLog.Info("frm_ActUpdateFinished,result: " + bRes);
+            if (bRes)
             {
                 if (System.IO.File.Exists(Application.StartupPath + "/" + this.m_fileListOld))
                 {
