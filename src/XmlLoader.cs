@@ -17,19 +17,19 @@ namespace Update
             {
                 foreach (XmlNode node in element.ChildNodes)
                 {
-                    XmlElement element2 = node as XmlElement;
-                    if (element2 != null)
+                    XmlElement child = node as XmlElement;
+                    if (child != null)
                     {
-                        if (element2.Name == name)
+                        if (child.Name == name)
                         {
-                            return element2;
+                            return child;
                         }
-                        if (element2.ChildNodes.Count > 0)
+                        if (child.ChildNodes.Count > 0)
                         {
-                            XmlElement node2 = this.GetNode(element2, name);
-                            if (node2 != null)
+                            XmlElement found = this.GetNode(child, name);
+                            if (found != null)
                             {
-                                return node2;
+                                return found;
                             }
                         }
                     }
@@ -58,14 +58,14 @@ namespace Update
             XmlElement node = this.GetNode(this.m_Root, nodeName);
             if ((node != null) && (node.ChildNodes.Count > 0))
             {
-                foreach (XmlElement element2 in node.ChildNodes.OfType<XmlElement>())
+                foreach (XmlElement subNode in node.ChildNodes.OfType<XmlElement>())
                 {
-                    if (element2.Name == subName)
+                    if (subNode.Name == subName)
                     {
                         Dictionary<string, string> item = new Dictionary<string, string>();
-                        foreach (XmlElement element3 in element2.ChildNodes.OfType<XmlElement>())
+                        foreach (XmlElement valueNode in subNode.ChildNodes.OfType<XmlElement>())
                         {
-                            item.Add(element3.Name, element3.InnerText);
+                            item.Add(valueNode.Name, valueNode.InnerText);
                         }
                         list.Add(item);
                     }
@@ -78,7 +78,7 @@ namespace Update
         {
             try
             {
-                if (!System.IO.File.Exists(filePath))
+                if (!File.Exists(filePath))
                 {
                     AppLog.Error("xml file is not exist!FileName: " + filePath);
                     return null;
