@@ -33,7 +33,6 @@ namespace Update
             }
             Stream ftpStream = null;
             FileStream outputStream = null;
-            StreamReader reader = null;
             //Download
             try
             {
@@ -68,7 +67,6 @@ namespace Update
                    int n = dstFileName.LastIndexOf( "\\" );
                    if (m > 0 || n > 0)
                    {
-                       String filename = dstFileName.Substring( m>n?m:n );
                        String strTempPath = dstFileName.Substring( 0, m>n?m:n );
                         if (!Directory.Exists( dstDir + "/" + strTempPath ))
                         {
@@ -93,10 +91,6 @@ namespace Update
                 }
                 finally
                 {
-                    if (reader != null)
-                    {
-                        reader.Close();
-                    }
                     if (outputStream != null)
                     {
                         outputStream.Close();
